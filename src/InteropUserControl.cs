@@ -457,7 +457,7 @@ namespace InteropMSChart
 			{
 				return SeriesChartType.Point;
 			}
-			else if (Operators.CompareString(lowerChartType, "pointandfigue", false) == 0)
+			else if (Operators.CompareString(lowerChartType, "pointandfigure", false) == 0)
 			{
 				return SeriesChartType.PointAndFigure;
 			}		
@@ -737,10 +737,10 @@ namespace InteropMSChart
     }
     public void Clear()
     {
-      // Only the series are removed. Custom X-axis labels added by AddPointLabel remain on the
-      // axis, so a later AddPointLabel run restarts at X = 1 and lays new labels over the old
-      // ones.
+      // The custom X-axis labels of AddPointLabel go with the series, so a later AddPointLabel run
+      // restarts at X = 1 on an empty axis.
       Chart.Series.Clear();
+      this.Chart.ChartAreas[0].AxisX.CustomLabels.Clear();
     }
 
     private void InteropUserControl_Load(object sender, EventArgs e)
