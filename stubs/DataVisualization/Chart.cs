@@ -92,12 +92,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
       }
       if (minX > maxX)
       {
-        minX = minY = 0;
-        maxX = maxY = 1;
+        minX = maxX = minY = maxY = 0;
       }
       minY = double.IsNaN(axisY.Minimum) ? minY : axisY.Minimum;
       maxY = double.IsNaN(axisY.Maximum) ? maxY : axisY.Maximum;
-      // A single value still needs a range to divide by.
+      // A single value, or none, still needs a range to divide by.
       maxX = maxX > minX ? maxX : minX + 1;
       maxY = maxY > minY ? maxY : minY + 1;
       RectangleF plot = new RectangleF(PlotMargin, PlotMargin, this.Width - 2 * PlotMargin, this.Height - 2 * PlotMargin);
