@@ -392,7 +392,7 @@ namespace InteropMSChart
 			}
 		}
 
-    private SeriesChartType _ParseCharType(string chartType)
+    private SeriesChartType _ParseChartType(string chartType)
 		{			
 			// Lower-casing first makes the match case-insensitive, so "Line", "LINE" and "line"
 			// all select Line. A null chartType throws here.
@@ -549,44 +549,44 @@ namespace InteropMSChart
     {
       // An unmatched format name leaves the enum default, so SaveImage still writes a file in that
       // default format instead of failing.
-      ChartImageFormat tmpChartImageFormat = default(ChartImageFormat);
+      ChartImageFormat chartImageFormat = default(ChartImageFormat);
       string lowerFormat = imageFormat.ToLower();
       if (Operators.CompareString(lowerFormat, "bmp", false) == 0)
       {
-        tmpChartImageFormat = ChartImageFormat.Bmp;
+        chartImageFormat = ChartImageFormat.Bmp;
       }
       else if (Operators.CompareString(lowerFormat, "emf", false) == 0)
       {
-        tmpChartImageFormat = ChartImageFormat.Emf;
+        chartImageFormat = ChartImageFormat.Emf;
       }
       else if (Operators.CompareString(lowerFormat, "emfdual", false) == 0)
       {
-        tmpChartImageFormat = ChartImageFormat.EmfDual;
+        chartImageFormat = ChartImageFormat.EmfDual;
       }
       else if (Operators.CompareString(lowerFormat, "emfplus", false) == 0)
       {
-        tmpChartImageFormat = ChartImageFormat.EmfPlus;
+        chartImageFormat = ChartImageFormat.EmfPlus;
       }
       else if (Operators.CompareString(lowerFormat, "gif", false) == 0)
       {
-        tmpChartImageFormat = ChartImageFormat.Gif;
+        chartImageFormat = ChartImageFormat.Gif;
       }
       else if (Operators.CompareString(lowerFormat, "jpeg", false) == 0 || Operators.CompareString(lowerFormat, "jpg", false) == 0)
       {
         // Both "jpeg" and "jpg" are accepted, so callers may pass either a format name or a file
         // extension.
-        tmpChartImageFormat = ChartImageFormat.Jpeg;
+        chartImageFormat = ChartImageFormat.Jpeg;
       }
       else if (Operators.CompareString(lowerFormat, "png", false) == 0)
       {
-        tmpChartImageFormat = ChartImageFormat.Png;
+        chartImageFormat = ChartImageFormat.Png;
       }
       else if (Operators.CompareString(lowerFormat, "tiff", false) == 0)
       {
-        tmpChartImageFormat = ChartImageFormat.Tiff;
+        chartImageFormat = ChartImageFormat.Tiff;
       }
       
-      return tmpChartImageFormat;
+      return chartImageFormat;
     }
 
     public int GetBuild()
@@ -611,7 +611,7 @@ namespace InteropMSChart
       // Series.Add throws if a series with this name already exists, so each name can be added
       // only once until Clear is called.
       Series series1 = this.Chart.Series.Add(serieName);
-      series1.ChartType = _ParseCharType(chartType);
+      series1.ChartType = _ParseChartType(chartType);
     }
 
     public string GetCustomProperties(string serieName)
