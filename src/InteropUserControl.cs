@@ -305,9 +305,9 @@ namespace InteropMSChart
         {
           // A non-null image shows a message box. The base image is then always forced to null,
           // and the getter always reports null.
-          Microsoft.VisualBasic.Interaction.MsgBox((object) "Setting the background image of an Interop UserControl is not supported, please use a PictureBox instead.", Microsoft.VisualBasic.MsgBoxStyle.Information, (object) null);
+          Microsoft.VisualBasic.Interaction.MsgBox("Setting the background image of an Interop UserControl is not supported, please use a PictureBox instead.", Microsoft.VisualBasic.MsgBoxStyle.Information, null);
         }
-        base.BackgroundImage = (Image) null;
+        base.BackgroundImage = null;
       }
     }
     
@@ -725,7 +725,7 @@ namespace InteropMSChart
       Series series1 = this.Chart.Series.FindByName(serieName);
       // Each labelled point takes the X position Count + 1 before the add, so the first point sits
       // at 1, the second at 2, and so on, whatever X values other series use.
-      series1.Points.AddXY((double)(series1.Points.Count + 1), yValue);
+      series1.Points.AddXY(series1.Points.Count + 1, yValue);
       // After the add, Count equals the new point's X, so the label spans X - 0.5 to X + 0.5. For
       // the third point that is 2.5 to 3.5, centring the text under X = 3 without overlapping its
       // neighbours.
