@@ -14,10 +14,10 @@ using System.Security.Permissions;
 
 namespace InteropMSChart
 {
-	[ClassInterface(ClassInterfaceType.None), Guid("25ab7fbf-1bb7-40d8-8ebf-e2041e494a8b"), DesignerGenerated, ComClass("25ab7fbf-1bb7-40d8-8ebf-e2041e494a8b", "f5090a86-f7e4-4e46-a402-8f747d2cc03f", "2ae5be02-af60-4582-b783-e59e381ffca8"), ComSourceInterfaces("InteropMSChart.InteropUserControl+__InteropUserControl")]
+	[ClassInterface(ClassInterfaceType.None), Guid(InteropUserControl.ClassId), DesignerGenerated, ComClass(InteropUserControl.ClassId, InteropUserControl.InterfaceId, InteropUserControl.EventsId), ComSourceInterfaces("InteropMSChart.InteropUserControl+__InteropUserControl")]
 	public class InteropUserControl : UserControl, InteropUserControl._InteropUserControl
 	{
-    [Guid("f5090a86-f7e4-4e46-a402-8f747d2cc03f"), ComVisible(true)]
+    [Guid(InterfaceId), ComVisible(true)]
     public interface _InteropUserControl
     {
 			[DispId(1)]
@@ -80,7 +80,7 @@ namespace InteropMSChart
       void Clear();
     }
 
-		[Guid("2ae5be02-af60-4582-b783-e59e381ffca8"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComVisible(true)]
+		[Guid(EventsId), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComVisible(true)]
 		public interface __InteropUserControl
 		{
 			[DispId(1)]
